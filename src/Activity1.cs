@@ -109,8 +109,8 @@ namespace AndroidP2PClient
             try
             {
                 TelephonyManager tMgr = (TelephonyManager)GetSystemService(Context.TelephonyService);
-                // The phone number serves as the log ID. "NA" is kept if the lookup throws.
-                MyUniqueID = tMgr.Line1Number;
+                // The phone number serves as the log ID. "NA" is kept if it can't be read.
+                MyUniqueID = tMgr.Line1Number ?? "NA";
             }
             catch
             {
