@@ -67,8 +67,7 @@ namespace Android.Widget
 {
     public enum Orientation
     {
-        Horizontal,
-        Vertical
+        Vertical = 1
     }
 
     public class ScrollView : ViewGroup
