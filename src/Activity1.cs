@@ -34,7 +34,7 @@ namespace AndroidP2PClient
         string targetCommand = "";
         string MyUniqueID = "NA";
 
-        Queue<string> LogPendingSubmit = new Queue<string>();
+        System.Collections.Concurrent.ConcurrentQueue<string> LogPendingSubmit = new System.Collections.Concurrent.ConcurrentQueue<string>();
         bool MUTEX_BATCH_SUBMIT = false;
 
 
@@ -373,15 +373,14 @@ namespace AndroidP2PClient
                     ta.InsertLog(MyUniqueID, LogTag);
 
                     // While the flag is set, other calls skip draining and only send their own
-                    // tag.
+                    // tag. The queue is safe across threads, so calls that pass the flag together
+                    // each take other entries.
                     if (!MUTEX_BATCH_SUBMIT)
                     {
                         MUTEX_BATCH_SUBMIT = true;
 
-                        while (LogPendingSubmit.Count > 0)
+                        while (LogPendingSubmit.TryDequeue(out string LogEntry))
                         {
-                            string LogEntry = LogPendingSubmit.Dequeue();
-
                             //Submit entry
                             try
                             {

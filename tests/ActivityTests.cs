@@ -122,7 +122,7 @@ namespace AndroidP2PClient.Tests
         {
             Environment.SetEnvironmentVariable("LINE1_NUMBER", "5551234");
             Activity activity = Launcher.Start();
-            var pending = (Queue<string>)typeof(Activity1).GetField("LogPendingSubmit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(activity);
+            var pending = (ConcurrentQueue<string>)typeof(Activity1).GetField("LogPendingSubmit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(activity);
             GetDemoList(activity);
 
             Launcher.Input(activity, "5");
