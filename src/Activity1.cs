@@ -30,6 +30,7 @@ namespace AndroidP2PClient
         const int SERVER_PORT = 5589;
 
         EditText serverIPAddressEdit;
+        Button btnGetList;
         LinearLayout mainLayout;
         string targetCommand = "";
         string MyUniqueID = "NA";
@@ -92,7 +93,7 @@ namespace AndroidP2PClient
 
             mainLayout.AddView(serverIPAddressEdit);
 
-            Button btnGetList = new Button(this);
+            btnGetList = new Button(this);
             btnGetList.Text = "Get Demo List";
             btnGetList.Click += btnGetList_Click;
             mainLayout.AddView(btnGetList);
@@ -257,6 +258,7 @@ namespace AndroidP2PClient
                 // with whichever wrote last.
                 pw.Println("*GetVideoList");
                 RunOnUiThread(() => serverIPAddressEdit.Text = TryIP);
+                s2.Close();
 
             }catch (Exception)
             {
@@ -266,80 +268,104 @@ namespace AndroidP2PClient
 
         void sendMessage()
         {
-            // A field still containing "x" means no player address is known yet, so the subnet is
-            // scanned first. Any command, including a video choice, waits here until the scan
-            // finishes.
-            if (serverIPAddressEdit.Text.Contains("x"))
-            { 
-                //Brute force a device IP
-                string TryTarget = serverIPAddressEdit.Text.Replace("x", "");
-                for (int i = 2; i < 250; i++)
-                {
-                    string tmpIP = TryTarget + i.ToString();
-                    // tmpIP is declared inside the loop, so each thread captures its own address
-                    // rather than the shared loop counter.
-                    new System.Threading.Thread(() => findDeviceIP(tmpIP)).Start();
-                }
-
-                // Polls once a second until some probe writes a full address into the field. If no
-                // host ever accepts, this thread keeps waiting.
-                while (serverIPAddressEdit.Text.Contains("x"))
-                {
-                    System.Threading.Thread.Sleep(1000);
-                }
-            }
-
-
-            // Copied before connecting, because any later click overwrites the shared
-            // targetCommand.
+            // Copied first, because any later click, even during the scan below, overwrites the
+            // shared targetCommand.
             string tmpTargetCommand = targetCommand;
-            string serverIpAddress = serverIPAddressEdit.Text;
-            Java.Net.Socket s = new Java.Net.Socket(Java.Net.InetAddress.GetByName(serverIpAddress), SERVER_PORT);
-            PrintWriter pw = new PrintWriter(new BufferedWriter(new OutputStreamWriter(s.OutputStream)), true);
-            
-            pw.Println(tmpTargetCommand);
-
-            // Only the list request reads a reply. Video commands are sent without waiting for
-            // one.
-            if (tmpTargetCommand == "*GetVideoList")
+            Java.Net.Socket s = null;
+            try
             {
-                BufferedReader br = new BufferedReader(new InputStreamReader(s.InputStream));
-
-                // The reply is one line of ';'-separated "display,file" entries. For example,
-                // "Cafe,cafe-1080.mp4;" gives a button "Cafe" tagged "cafe-1080.mp4". Every
-                // non-blank entry must contain a comma, or indexing [1] throws.
-                string response = br.ReadLine();
-                listData = response;
-
-                //Parse Demo List LOF
-                foreach (string s1 in listData.Split(';'))
-                {
-                    if (s1.Trim() == "") continue;
-
-                    var DNameFNamePair = s1.Split(',');
-                    string DName = DNameFNamePair[0].Trim();
-                    string FName = DNameFNamePair[1].Trim();
-
-                    // The ON-INIT entry is skipped, so it never becomes a button.
-                    if (DName != "ON-INIT")
+                // A field still containing "x" means no player address is known yet, so the subnet is
+                // scanned first. Any command, including a video choice, waits here until the scan
+                // finishes.
+                if (serverIPAddressEdit.Text.Contains("x"))
+                { 
+                    //Brute force a device IP
+                    string TryTarget = serverIPAddressEdit.Text.Replace("x", "");
+                    var probes = new List<System.Threading.Thread>();
+                    for (int i = 2; i < 250; i++)
                     {
-                        DisplayNameList.Add(DName);
-                        FileNameList.Add(FName);
+                        string tmpIP = TryTarget + i.ToString();
+                        // tmpIP is declared inside the loop, so each thread captures its own address
+                        // rather than the shared loop counter.
+                        probes.Add(new System.Threading.Thread(() => findDeviceIP(tmpIP)));
+                        probes.Last().Start();
+                    }
+
+                    // Polls once a second until some probe writes a full address into the field,
+                    // or until every probe has ended with no host accepting, and then the connect
+                    // below fails.
+                    while (serverIPAddressEdit.Text.Contains("x") && probes.Any(p => p.IsAlive))
+                    {
+                        System.Threading.Thread.Sleep(1000);
                     }
                 }
-                
-                for (int i = 0; i < DisplayNameList.Count; i++)
-                {
-                    Button btnDemo = new Button(this);
-                    btnDemo.Text = DisplayNameList[i];
-                    // The tag carries the file name that is later sent to the player as the
-                    // command.
-                    btnDemo.Tag = FileNameList[i].ToString();
-                    btnDemo.Click += btnDemo_Click;
 
-                    // Buttons are created on this worker thread but added to the layout on the UI
-                    // thread. btnDemo is scoped to the loop, so each callback adds its own button.
-                    RunOnUiThread(() => mainLayout.AddView(btnDemo));
+
+                string serverIpAddress = serverIPAddressEdit.Text;
+                s = new Java.Net.Socket(Java.Net.InetAddress.GetByName(serverIpAddress), SERVER_PORT);
+                PrintWriter pw = new PrintWriter(new BufferedWriter(new OutputStreamWriter(s.OutputStream)), true);
+            
+                pw.Println(tmpTargetCommand);
+
+                // Only the list request reads a reply. Video commands are sent without waiting for
+                // one.
+                if (tmpTargetCommand == "*GetVideoList")
+                {
+                    BufferedReader br = new BufferedReader(new InputStreamReader(s.InputStream));
+
+                    // The reply is one line of ';'-separated "display,file" entries. For example,
+                    // "Cafe,cafe-1080.mp4;" gives a button "Cafe" tagged "cafe-1080.mp4". A blank
+                    // entry or one with no comma is skipped. A connection closed with no reply gives
+                    // no line, which fails.
+                    string response = br.ReadLine();
+                    listData = response;
+
+                    //Parse Demo List LOF
+                    foreach (string s1 in listData.Split(';'))
+                    {
+                        if (s1.Trim() == "") continue;
+
+                        var DNameFNamePair = s1.Split(',');
+                        if (DNameFNamePair.Length < 2) continue;
+                        string DName = DNameFNamePair[0].Trim();
+                        string FName = DNameFNamePair[1].Trim();
+
+                        // The ON-INIT entry is skipped, so it never becomes a button.
+                        if (DName != "ON-INIT")
+                        {
+                            DisplayNameList.Add(DName);
+                            FileNameList.Add(FName);
+                        }
+                    }
+                
+                    for (int i = 0; i < DisplayNameList.Count; i++)
+                    {
+                        Button btnDemo = new Button(this);
+                        btnDemo.Text = DisplayNameList[i];
+                        // The tag carries the file name that is later sent to the player as the
+                        // command.
+                        btnDemo.Tag = FileNameList[i].ToString();
+                        btnDemo.Click += btnDemo_Click;
+
+                        // Buttons are created on this worker thread but added to the layout on the UI
+                        // thread. btnDemo is scoped to the loop, so each callback adds its own button.
+                        RunOnUiThread(() => mainLayout.AddView(btnDemo));
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // The player could not be reached or sent no list: the list may be asked for again.
+                if (tmpTargetCommand == "*GetVideoList")
+                {
+                    RunOnUiThread(() => btnGetList.Enabled = true);
+                }
+            }
+            finally
+            {
+                if (s != null)
+                {
+                    s.Close();
                 }
             }
         }

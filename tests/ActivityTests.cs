@@ -88,17 +88,42 @@ namespace AndroidP2PClient.Tests
         [Fact]
         public void Get_Demo_List_uses_a_typed_address_without_probing()
         {
-            TcpListener loopbackPlayer = Player.Start(IPAddress.Loopback, Playlist, played.Add);
+            // An entry with no comma makes no button.
+            TcpListener loopbackPlayer = Player.Start(IPAddress.Loopback, Playlist.Concat(new[] { "Travel" }).ToArray(), played.Add);
             try
             {
                 Activity activity = Launcher.Start();
                 ((EditText)Launcher.Views(activity)[2]).Text = "127.0.0.1";
+                List<View> views = GetDemoList(activity);
 
-                Assert.Equal("127.0.0.1", ((TextView)GetDemoList(activity)[2]).Text);
+                Assert.Equal("127.0.0.1", ((TextView)views[2]).Text);
+                Assert.Equal(new[] { "Cafe", "Sushi" }, views.Skip(4).Select(v => ((TextView)v).Text));
             }
             finally
             {
                 loopbackPlayer.Stop();
+            }
+        }
+
+        [Fact]
+        public void Get_Demo_List_can_be_tapped_again_when_no_player_answers_or_it_sends_no_list()
+        {
+            Activity activity = Launcher.Start();
+            ((EditText)Launcher.Views(activity)[2]).Text = "127.0.0.1";
+            Launcher.Input(activity, "4");
+            Wait(() => Launcher.Views(activity)[3].Enabled);
+
+            var silentPlayer = new TcpListener(IPAddress.Loopback, 5589);
+            silentPlayer.Start();
+            try
+            {
+                Launcher.Input(activity, "4");
+                silentPlayer.AcceptTcpClient().Close();
+                Wait(() => Launcher.Views(activity)[3].Enabled);
+            }
+            finally
+            {
+                silentPlayer.Stop();
             }
         }
 

@@ -74,6 +74,11 @@ namespace Java.Net
 
         public Stream InputStream => client.GetStream();
         public Stream OutputStream => client.GetStream();
+
+        public void Close()
+        {
+            client.Close();
+        }
     }
 }
 
