@@ -75,10 +75,10 @@ namespace AndroidP2PClient
                     {
                         try
                         {
-                            string[] TvlIP = ni.ToString().Split(new string[] { "192" }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] IPParts = ni.ToString().Split(new string[] { "192" }, StringSplitOptions.RemoveEmptyEntries);
 
-                            string[] TvlIP2 = TvlIP[1].Split('.');
-                            string NewDeviceIP = "192." + TvlIP2[1] + "." + TvlIP2[2] + ".x";
+                            string[] IPOctets = IPParts[1].Split('.');
+                            string NewDeviceIP = "192." + IPOctets[1] + "." + IPOctets[2] + ".x";
 
                             serverIPAddressEdit.Text = NewDeviceIP;
                         }
@@ -321,11 +321,11 @@ namespace AndroidP2PClient
                     listData = response;
 
                     //Parse Demo List LOF
-                    foreach (string s1 in listData.Split(';'))
+                    foreach (string DemoEntry in listData.Split(';'))
                     {
-                        if (s1.Trim() == "") continue;
+                        if (DemoEntry.Trim() == "") continue;
 
-                        var DNameFNamePair = s1.Split(',');
+                        var DNameFNamePair = DemoEntry.Split(',');
                         if (DNameFNamePair.Length < 2) continue;
                         string DName = DNameFNamePair[0].Trim();
                         string FName = DNameFNamePair[1].Trim();
