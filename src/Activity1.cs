@@ -102,7 +102,6 @@ namespace AndroidP2PClient
             // Focusing the button and hiding the soft keyboard keeps the keyboard from opening at
             // start.
             btnGetList.RequestFocus();
-            var imm = (Android.Views.InputMethods.InputMethodManager)GetSystemService(Context.InputMethodService);
             this.Window.SetSoftInputMode(Android.Views.SoftInput.StateHidden);
             
             SetContentView(mainScrollView);
@@ -317,8 +316,7 @@ namespace AndroidP2PClient
                     // "Cafe,cafe-1080.mp4;" gives a button "Cafe" tagged "cafe-1080.mp4". A blank
                     // entry or one with no comma is skipped. A connection closed with no reply gives
                     // no line, which fails.
-                    string response = br.ReadLine();
-                    listData = response;
+                    listData = br.ReadLine();
 
                     //Parse Demo List LOF
                     foreach (string DemoEntry in listData.Split(';'))
@@ -344,7 +342,7 @@ namespace AndroidP2PClient
                         btnDemo.Text = DisplayNameList[i];
                         // The tag carries the file name that is later sent to the player as the
                         // command.
-                        btnDemo.Tag = FileNameList[i].ToString();
+                        btnDemo.Tag = FileNameList[i];
                         btnDemo.Click += btnDemo_Click;
 
                         // Buttons are created on this worker thread but added to the layout on the UI

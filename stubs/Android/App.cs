@@ -5,7 +5,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Telephony;
 using Android.Views;
-using Android.Views.InputMethods;
 
 namespace Android.App
 {
@@ -53,12 +52,11 @@ namespace Android.Content
 {
     public class Context
     {
-        public const string InputMethodService = "input_method";
         public const string TelephonyService = "phone";
 
         public object GetSystemService(string name)
         {
-            return name == TelephonyService ? (object)new TelephonyManager() : new InputMethodManager();
+            return name == TelephonyService ? new TelephonyManager() : null;
         }
     }
 }

@@ -56,13 +56,6 @@ namespace Android.Views
     }
 }
 
-namespace Android.Views.InputMethods
-{
-    public class InputMethodManager
-    {
-    }
-}
-
 namespace Android.Widget
 {
     public enum Orientation
